@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -72,6 +73,11 @@ namespace UnityEngine
             foreach (Component c in components)
                 if (c is T t) return t;
             return null;
+        }
+
+        public T[] GetComponents<T>() where T : Component
+        {
+            return components.OfType<T>().ToArray();
         }
 
         public T AddComponent<T>() where T : Component, new()
