@@ -26,6 +26,11 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
         public Vector3 size = new Vector3(1f, 1f, 1f);
+        // Names the pair the same way in every step.
+        internal int id = ++s_count;
+        static int s_count;
+
+        internal override void Cloned() { id = ++s_count; }
 
         public Rigidbody attachedRigidbody
         {
