@@ -344,7 +344,8 @@ public static class Player
         Marker("lifePos", t, 3f, -1f);
         Marker("ammunitionPos", t, 5f, 1f);
         Marker("shieldPos", t, 5f, -1f);
-        Marker("cannonPos", t, 7f, 4f);
+        // Under the landing field, which stops its shots at a ship above the field.
+        Marker("cannonPos", t, 0f, -4.7f);
         Marker("enemyPos", t, 7f, -3f).AddComponent<EnemyLoad>().enemy = enemy;
         Obj("enemyLink", null, t, -7f, 3f).AddComponent<enemyLink>().enemy = enemy;
         return map;
