@@ -345,7 +345,7 @@ public static class Player
         Marker("ammunitionPos", t, 5f, 1f);
         Marker("shieldPos", t, 5f, -1f);
         // Under the landing field, which stops its shots at a ship above the field.
-        Marker("cannonPos", t, 0f, -4.7f);
+        Marker("cannonPos", t, 0f, -4.9f);
         Marker("enemyPos", t, 7f, -3f).AddComponent<EnemyLoad>().enemy = enemy;
         Obj("enemyLink", null, t, -7f, 3f).AddComponent<enemyLink>().enemy = enemy;
         return map;

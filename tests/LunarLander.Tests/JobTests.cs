@@ -69,4 +69,122 @@ public class JobTests
         Assert.NotNull(Game.Ship);
         Assert.Contains("DESTROYED", Game.Type("run 0.3"));
     }
+
+    [Fact]
+    public void EachPickupPaysOnceAndShowsItsRisingScore()
+    {
+        Game.Start("", Game.IntoStage);
+        Game.Type("press Space", "run 0.1");
+        Game.MoveShip(3f, 1f);
+        Game.Type("run 0.1");
+        Assert.Equal(40, LunarLander.score);
+        string text = "text \"40\" at (0.67, 0.61";
+        Assert.Contains(text, Game.Screen());
+        Game.Type("run 0.5");
+        Assert.DoesNotContain(text, Game.Screen());
+        Assert.Contains("text \"40\" at (0.67, 0.66", Game.Screen());
+
+        float fuel = Game.Ship.GetFuel();
+        Game.MoveShip(-3f, 2f);
+        Game.Type("run 0.1");
+        Assert.Equal(fuel + 20f, Game.Ship.GetFuel());
+        Game.MoveShip(5f, 1f);
+        Game.Type("run 0.1");
+        Assert.Equal(1, Game.Ship.GetAmmo());
+        Game.MoveShip(3f, -1f);
+        Game.Type("run 0.1");
+        Assert.Equal(4, Game.Lander.lives);
+        Game.MoveShip(5f, -1f);
+        Game.Type("run 0.1");
+        Assert.Contains("object shieldSpaceShip", Game.Screen());
+        Assert.Equal(40 + 5 + 4 + 5 + 5, LunarLander.score);
+
+        Game.MoveShip(3f, 1f);
+        Game.Type("run 0.1");
+        Game.MoveShip(5f, 1f);
+        Game.Type("run 0.1");
+        Assert.Equal(59, LunarLander.score);
+        Assert.Equal(1, Game.Ship.GetAmmo());
+    }
+
+    [Fact]
+    public void ArrowKeysAndTheRightStickFireProjectilesThatHitCannonsAndEnemies()
+    {
+        Game.Start("", Game.IntoStage);
+        Game.Type("press Space", "run 0.1");
+        Game.Ship.AddAmmo(2);
+        Game.MoveShip(-2.6f, -4.6f);
+        Game.Type("press LeftArrow", "run 0.5");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("cannon"));
+        Assert.Equal(1, Game.Ship.GetAmmo());
+
+        Game.MoveShip(4.5f, -3f);
+        Game.Type("axis RJoyLR -1", "run 0.1", "axis RJoyLR 0", "run 0.4");
+        Assert.Equal(0, Game.Ship.GetAmmo());
+        Assert.DoesNotContain("object enemyGraphics at (7, -3", Game.Screen());
+        Assert.Contains("object enemyGraphics at (-7, 3", Game.Screen());
+    }
+
+    [Fact]
+    public void HumansWalkToTheLandedShipAndCountButFallWhenTouchedInFlight()
+    {
+        Game.Start("", Game.IntoStage);
+        Game.Stage(2);
+        Game.Type("press Space", "run 0.1");
+        Game.MoveShip(-8f, 0.2f);
+        Game.Type("run 0.1");
+        Assert.Contains("object human(Clone) at (-7.6, -0.45, 2)", Game.Screen());
+        Assert.Equal(0, LunarLander.humansCollected);
+
+        Game.MoveShip(-3f, -0.2f);
+        Game.Type("run 0.5", "press Space", "run 4");
+        Assert.Equal(11, LunarLander.humansCollected);
+        Assert.Equal(11 * 30 + 5, LunarLander.score);
+        Assert.Equal(4, Game.Lander.lives);
+    }
+
+    [Fact]
+    public void ASlowLandingOnTheOpenFieldGoesToTheNextStageWithTheTimeBonusAndTheLastToTheOutro()
+    {
+        Game.Start("", Game.IntoStage);
+        Game.Type(Game.Descend);
+        Game.Type("run 3.1");
+        Assert.Contains("label \"Timebonus: +184\"", Game.Screen());
+        Game.Type("run 3");
+        Assert.Equal(2, Game.Lander.ReturnLevel());
+        Assert.Equal(184, LunarLander.score);
+
+        Game.Stage(15);
+        LunarLander.humansCollected = 7;
+        Game.Type("run 0.5", "press Space", "run 0.1");
+        Game.MoveShip(0f, -3.1f);
+        Assert.Contains("-- scene outro", Game.Type("run 8"));
+        Assert.Equal(LunarLander.score, PlayerPrefs.GetInt("pScore"));
+        Assert.True(LunarLander.score > 184 + 300);
+    }
+
+    [Fact]
+    public void ACrashCostsALifeAndTheRunsPointsAndTheLastLifeEndsTheGame()
+    {
+        Game.Start("", Game.IntoStage);
+        Game.Type("press Space", "run 0.1");
+        Game.MoveShip(3f, 1f);
+        Game.Type("run 0.1");
+        Game.MoveShip(0f, 2f);
+        Assert.Contains("DESTROYED", Game.Type("run 4"));
+        Assert.Equal(2, Game.Lander.lives);
+        Assert.Equal(0, LunarLander.score);
+        Game.Type("run 2");
+        Assert.Contains("label \"path of coins\"", Game.Screen());
+
+        Game.Type("press Space", "run 6", "press Space", "run 6");
+        Assert.Equal(0, Game.Lander.lives);
+        string screen = Game.Screen();
+        Assert.Contains("texture gameOverTex", screen);
+        Assert.Contains("label \"Your Score: 0\"", screen);
+        Game.Type("run 6");
+        Assert.Equal(3, Game.Lander.lives);
+        Assert.Equal(1, Game.Lander.ReturnLevel());
+        Assert.DoesNotContain("gameOverTex", Game.Screen());
+    }
 }
