@@ -237,7 +237,7 @@ public static class Player
         GameObject shield = Obj("shieldSpaceShip", "shieldSpaceShip", ship.transform, 0f, 0f);
         shield.AddComponent<shieldSpaceShip>();
         Visible(shield).renderer.enabled = false;
-        Box(shield, 1.6f, 1.6f, false).enabled = false;
+        Box(shield, 1.2f, 1.2f, false).enabled = false;
         shield.AddComponent<AudioSource>();
         script.shieldSpaceShip = shield;
         Visible(Obj("spaceShipFlat", null, ship.transform, 0f, 0f)).renderer.enabled = false;

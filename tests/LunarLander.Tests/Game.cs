@@ -34,6 +34,17 @@ static class Game
         return output.ToString();
     }
 
+    // Runs the game a tenth of a second at a time until it prints the text, at most for the seconds.
+    public static string RunUntil(string text, float seconds)
+    {
+        string output = string.Empty;
+        for (float t = 0f; t < seconds && !output.Contains(text); t += 0.1f)
+        {
+            output += Type("run 0.1");
+        }
+        return output;
+    }
+
     public static string Screen()
     {
         return Type("screen");

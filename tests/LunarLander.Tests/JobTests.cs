@@ -187,4 +187,63 @@ public class JobTests
         Assert.Equal(1, Game.Lander.ReturnLevel());
         Assert.DoesNotContain("gameOverTex", Game.Screen());
     }
+
+    [Fact]
+    public void CannonAimsAndFiresEnemiesHideWhenHitAndComeBackAndTheShieldTakesOneHit()
+    {
+        Game.Start("", Game.IntoStage);
+        Game.Type("press Space", "run 2");
+        Transform cannon = GameObject.FindGameObjectWithTag("cannon").transform;
+        Assert.True(Vector3.Dot(cannon.forward, (Game.Ship.transform.position - cannon.position).normalized) > 0.99f);
+        Game.Type("run 1");
+        Assert.Contains("object cannonBullet(Clone)", Game.Screen());
+        Assert.Contains("object enemyGraphics at (-7, 3", Game.Screen());
+
+        Game.MoveShip(5f, -1f);
+        Game.Type("run 0.1");
+        Game.MoveShip(-0.95f, -4.9f);
+        Game.Type("run 0.1");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("cannon"));
+        Game.MoveShip(7f, -2.5f);
+        Game.Ship.rigidbody.velocity = new Vector3(0f, -3f, 0f);
+        Game.Type("run 0.1");
+        Assert.DoesNotContain("object enemyGraphics at (7, -3", Game.Screen());
+        Game.Type("run 0.5");
+        Assert.DoesNotContain("object shieldSpaceShip", Game.Screen());
+        Assert.False(Game.Ship.shipDestroyed());
+
+        Game.MoveShip(0f, 6f);
+        Game.Type("run 2.2");
+        Assert.Contains("object enemyGraphics at (7, -3", Game.Screen());
+    }
+
+    [Fact]
+    public void WindBlowsOnTheLastStageAndEscapeGoesToTheMenuPostingTheScore()
+    {
+        Game.Start("ann", Game.IntoStage);
+        Game.Stage(15);
+        Game.Type("press Space", "run 3");
+        Assert.True(Game.Ship.GetComponent<ConstantForce>().force.x > 0f);
+        string output = Game.Type("press Escape", "run 0.1");
+        Assert.Contains("API: Posted 0 to Score", output);
+        Assert.Contains("-- scene Intro", output);
+    }
+
+    [Fact]
+    public void SignedInLandingsOnStagesOneFiveTenAndFifteenUnlockAndShowTheirMedals()
+    {
+        Game.Start("cleo", Game.IntoStage);
+        Assert.Contains("API: Medal unlocked: Level 1", Game.Type(Game.Descend) + Game.Type("run 3.1"));
+        Assert.Contains("texture Level_1_Medal_Tex", Game.Screen());
+        foreach (int level in new[] { 5, 10, 15 })
+        {
+            Game.Type("run 3.2");
+            Game.Stage(level);
+            LunarLander.humansCollected = 12;
+            Game.Type("press Space", "run 0.1");
+            Game.MoveShip(0f, -3.1f);
+            Assert.Contains("API: Medal unlocked: Level " + level, Game.RunUntil("Medal", 8f));
+            Assert.Contains("texture Level_" + level + "_Medal_Tex", Game.Screen());
+        }
+    }
 }
