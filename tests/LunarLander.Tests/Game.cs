@@ -8,8 +8,6 @@ using UnityEngine;
 // Drives the player as a person at its prompt would, and reads the game's scripts.
 static class Game
 {
-    // From the menu (no gamepad: Play twice) into stage 1, with the actors placed.
-    public static readonly string[] IntoStage = { "run 7", "press UpArrow", "press Return", "run 0.1", "press Return", "run 0.3" };
 
     // Starts the run and lets the ship down from the spawn onto the landing field at 1.5 units/s.
     public static readonly string[] Descend = { "press Space", "run 1.5", "axis Vertical 0.5", "run 3.5", "axis Vertical 0" };
@@ -20,6 +18,15 @@ static class Game
         Player.output = new StringWriter();
         Player.Start(user);
         return Type(commands);
+    }
+
+    // From the menu (no gamepad: Play twice) into the game, made the given stage before its actors
+    // are placed, as the stages before it would have.
+    public static void EnterStage(string user, int level = 1)
+    {
+        Start(user, "run 7", "press UpArrow", "press Return", "run 0.1", "press Return", "run 0.05");
+        Stage(level);
+        Type("run 0.25");
     }
 
     // Types the commands; returns what the player printed meanwhile.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -37,7 +38,7 @@ public class JobTests
     [Fact]
     public void StageShowsItsNameAndSpaceStartsTheRun()
     {
-        Game.Start("", Game.IntoStage);
+        Game.EnterStage("");
         string screen = Game.Screen();
         Assert.Contains("label \"path of coins\"", screen);
         Assert.Contains("label \"Try to fly to the green landing field.\"", screen);
@@ -55,7 +56,7 @@ public class JobTests
     [Fact]
     public void ThrustLiftsAndSpendsFuelAnEmptyTankDestroysTheShipAndSoDoesLeavingTheView()
     {
-        Game.Start("", Game.IntoStage);
+        Game.EnterStage("");
         Game.Type("press Space", "axis Vertical 1", "run 1");
         Assert.True(Game.Ship.transform.position.y > 3f);
         Assert.True(Game.Ship.GetFuel() < 80f);
@@ -73,7 +74,7 @@ public class JobTests
     [Fact]
     public void EachPickupPaysOnceAndShowsItsRisingScore()
     {
-        Game.Start("", Game.IntoStage);
+        Game.EnterStage("");
         Game.Type("press Space", "run 0.1");
         Game.MoveShip(3f, 1f);
         Game.Type("run 0.1");
@@ -110,7 +111,7 @@ public class JobTests
     [Fact]
     public void ArrowKeysAndTheRightStickFireProjectilesThatHitCannonsAndEnemies()
     {
-        Game.Start("", Game.IntoStage);
+        Game.EnterStage("");
         Game.Type("press Space", "run 0.1");
         Game.Ship.AddAmmo(2);
         Game.MoveShip(-2.6f, -4.6f);
@@ -128,8 +129,7 @@ public class JobTests
     [Fact]
     public void HumansWalkToTheLandedShipAndCountButFallWhenTouchedInFlight()
     {
-        Game.Start("", Game.IntoStage);
-        Game.Stage(2);
+        Game.EnterStage("", 2);
         Game.Type("press Space", "run 0.1");
         Game.MoveShip(-8f, 0.2f);
         Game.Type("run 0.1");
@@ -146,7 +146,7 @@ public class JobTests
     [Fact]
     public void ASlowLandingOnTheOpenFieldGoesToTheNextStageWithTheTimeBonusAndTheLastToTheOutro()
     {
-        Game.Start("", Game.IntoStage);
+        Game.EnterStage("");
         Game.Type(Game.Descend);
         Game.Type("run 3.1");
         Assert.Contains("label \"Timebonus: +184\"", Game.Screen());
@@ -166,7 +166,7 @@ public class JobTests
     [Fact]
     public void ACrashCostsALifeAndTheRunsPointsAndTheLastLifeEndsTheGame()
     {
-        Game.Start("", Game.IntoStage);
+        Game.EnterStage("");
         Game.Type("press Space", "run 0.1");
         Game.MoveShip(3f, 1f);
         Game.Type("run 0.1");
@@ -191,7 +191,7 @@ public class JobTests
     [Fact]
     public void CannonAimsAndFiresEnemiesHideWhenHitAndComeBackAndTheShieldTakesOneHit()
     {
-        Game.Start("", Game.IntoStage);
+        Game.EnterStage("");
         Game.Type("press Space", "run 2");
         Transform cannon = GameObject.FindGameObjectWithTag("cannon").transform;
         Assert.True(Vector3.Dot(cannon.forward, (Game.Ship.transform.position - cannon.position).normalized) > 0.99f);
@@ -220,8 +220,7 @@ public class JobTests
     [Fact]
     public void WindBlowsOnTheLastStageAndEscapeGoesToTheMenuPostingTheScore()
     {
-        Game.Start("ann", Game.IntoStage);
-        Game.Stage(15);
+        Game.EnterStage("ann", 15);
         Game.Type("press Space", "run 3");
         Assert.True(Game.Ship.GetComponent<ConstantForce>().force.x > 0f);
         string output = Game.Type("press Escape", "run 0.1");
@@ -232,7 +231,7 @@ public class JobTests
     [Fact]
     public void SignedInLandingsOnStagesOneFiveTenAndFifteenUnlockAndShowTheirMedals()
     {
-        Game.Start("cleo", Game.IntoStage);
+        Game.EnterStage("cleo");
         Assert.Contains("API: Medal unlocked: Level 1", Game.Type(Game.Descend) + Game.Type("run 3.1"));
         Assert.Contains("texture Level_1_Medal_Tex", Game.Screen());
         foreach (int level in new[] { 5, 10, 15 })
@@ -245,5 +244,80 @@ public class JobTests
             Assert.Contains("API: Medal unlocked: Level " + level, Game.RunUntil("Medal", 8f));
             Assert.Contains("texture Level_" + level + "_Medal_Tex", Game.Screen());
         }
+    }
+
+    [Fact]
+    public void OutroShowsTheScorePageAfterNineteenSecondsTurnsPagesAndReturnsToTheIntro()
+    {
+        Game.Start("dan");
+        PlayerPrefs.SetInt("pScore", 500);
+        PlayerPrefs.SetFloat("pTimer", 83.25f);
+        LunarLander.score = 500;
+        Application.LoadLevel("outro");
+        Game.Type("run 18.9");
+        Assert.DoesNotContain("YOUR SCORE", Game.Screen());
+        string output = Game.Type("run 0.2");
+        Assert.Contains("label \"YOUR SCORE: \n500\"", Game.Screen());
+        Assert.Contains("API: Posted 500 to Score", output);
+        Assert.Contains("API: Posted 83250 to Time", output);
+
+        foreach (string page in new[] { "Your time:", "Credits: A game by Belvador", "Jan Novak", "Thanks for playing!" })
+        {
+            Game.Type("run 3", "press Space", "run 0.1");
+            Assert.Contains(page, Game.Screen());
+        }
+        Assert.Contains("-- scene intro", Game.Type("run 3", "press Space", "run 0.5"));
+    }
+
+    [Fact]
+    public void HudShowsScoreLevelLivesHumansNeededAmmoClockNeedlesAndTheFuelAlarm()
+    {
+        Game.EnterStage("", 2);
+        Game.Type("run 0.1");
+        string screen = Game.Screen();
+        foreach (string label in new[] { "\"Score: 0\" (score)", "\"Level: 2\" (interface)", "\"3\" (interface)", "\"0\" (interfaceRed)", "\"2\" (interface)", "\"00 00 00\" (clock)" })
+        {
+            Assert.Contains("label " + label, screen);
+        }
+        Assert.Contains("texture tachoPointerTex at (38, 684, 26, 24) rotated -230", screen);
+        Assert.Contains("texture tachoPointerTex at (102, 691, 32, 18) rotated -58", screen);
+        Assert.DoesNotContain("fuelAlarmSeq", screen);
+
+        Game.Type("press Space", "run 1");
+        Game.Ship.AddFuel(-75f);
+        Game.Ship.AddAmmo(1);
+        Game.Type("run 0.1");
+        screen = Game.Screen();
+        Assert.Contains("label \"00 00 01\" (clock)", screen);
+        Assert.Contains("label \"1\" (interface) at (768", screen);
+        Assert.Contains("rotated -165", screen);
+        Assert.Contains("rotated -133", screen);
+        Assert.Contains("texture fuelAlarmSeq_", screen);
+
+        LunarLander.humansCollected = 2;
+        Game.Type("run 0.1");
+        Assert.Contains("label \"2\" (interfaceGreen)", Game.Screen());
+    }
+
+    [Fact]
+    public void GizmosMarkThePositionsTheFieldLabelFollowsItsObjectAndTheDisappearingShipStepsItsFrames()
+    {
+        Game.EnterStage("");
+        string gizmos = Game.Type("gizmos");
+        Assert.Contains("icon spawn at (0, 3, 0)", gizmos);
+        Assert.Contains("icon cannonPos at (0, -4.9, 0)", gizmos);
+        Assert.Equal(12, gizmos.Split("icon humanPos").Length - 1);
+        Assert.Contains("text \"Landing field\" at (0.5, 0.1, 10)", Game.Screen());
+
+        Game.Type(Game.Descend);
+        Game.Type("run 3.6");
+        HashSet<string> frames = new HashSet<string>();
+        for (int i = 0; i < 8; i++)
+        {
+            string screen = Game.Type("run 0.02", "screen");
+            Assert.Contains("object shipDisappearSeq(Clone) at (0, -3.25, 0) showing shipDisappear_", screen);
+            frames.Add(screen.Split("shipDisappear_")[1].Substring(0, 1));
+        }
+        Assert.Equal(3, frames.Count);
     }
 }
