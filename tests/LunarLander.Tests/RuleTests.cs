@@ -76,16 +76,15 @@ public class RuleTests
         Game.Type("press Space", "run 0.1");
         Game.MoveShip(-3f, -0.2f);
         Game.Type("run 0.5", "press Space");
-        while (LunarLander.humansCollected < 9)
+        foreach (int rescued in new[] { 9, 10 })
         {
-            Game.Type("run 0.02");
+            for (int frame = 0; frame < 300 && LunarLander.humansCollected < rescued; frame++)
+            {
+                Game.Type("run 0.02");
+            }
+            Assert.Equal(rescued, LunarLander.humansCollected);
+            Assert.Equal(rescued < 10 ? 3 : 4, Game.Lander.lives);
         }
-        Assert.Equal(3, Game.Lander.lives);
-        while (LunarLander.humansCollected < 10)
-        {
-            Game.Type("run 0.02");
-        }
-        Assert.Equal(4, Game.Lander.lives);
     }
 
     [Fact]
