@@ -77,4 +77,11 @@ static class Game
     {
         Ship.transform.position = new Vector3(x, y, 0f);
     }
+
+    // Puts the ship there for a tenth of a second: what lies there touches it.
+    public static void Touch(float x, float y)
+    {
+        MoveShip(x, y);
+        Type("run 0.1");
+    }
 }

@@ -76,8 +76,7 @@ public class JobTests
     {
         Game.EnterStage("");
         Game.Type("press Space", "run 0.1");
-        Game.MoveShip(3f, 1f);
-        Game.Type("run 0.1");
+        Game.Touch(3f, 1f);
         Assert.Equal(40, LunarLander.score);
         string text = "text \"40\" at (0.67, 0.61";
         Assert.Contains(text, Game.Screen());
@@ -86,24 +85,18 @@ public class JobTests
         Assert.Contains("text \"40\" at (0.67, 0.66", Game.Screen());
 
         float fuel = Game.Ship.GetFuel();
-        Game.MoveShip(-3f, 2f);
-        Game.Type("run 0.1");
+        Game.Touch(-3f, 2f);
         Assert.Equal(fuel + 20f, Game.Ship.GetFuel());
-        Game.MoveShip(5f, 1f);
-        Game.Type("run 0.1");
+        Game.Touch(5f, 1f);
         Assert.Equal(1, Game.Ship.GetAmmo());
-        Game.MoveShip(3f, -1f);
-        Game.Type("run 0.1");
+        Game.Touch(3f, -1f);
         Assert.Equal(4, Game.Lander.lives);
-        Game.MoveShip(5f, -1f);
-        Game.Type("run 0.1");
+        Game.Touch(5f, -1f);
         Assert.Contains("object shieldSpaceShip", Game.Screen());
         Assert.Equal(40 + 5 + 4 + 5 + 5, LunarLander.score);
 
-        Game.MoveShip(3f, 1f);
-        Game.Type("run 0.1");
-        Game.MoveShip(5f, 1f);
-        Game.Type("run 0.1");
+        Game.Touch(3f, 1f);
+        Game.Touch(5f, 1f);
         Assert.Equal(59, LunarLander.score);
         Assert.Equal(1, Game.Ship.GetAmmo());
     }
@@ -131,8 +124,7 @@ public class JobTests
     {
         Game.EnterStage("", 2);
         Game.Type("press Space", "run 0.1");
-        Game.MoveShip(-8f, 0.2f);
-        Game.Type("run 0.1");
+        Game.Touch(-8f, 0.2f);
         Assert.Contains("object human(Clone) at (-7.6, -0.45, 2)", Game.Screen());
         Assert.Equal(0, LunarLander.humansCollected);
 
@@ -168,8 +160,7 @@ public class JobTests
     {
         Game.EnterStage("");
         Game.Type("press Space", "run 0.1");
-        Game.MoveShip(3f, 1f);
-        Game.Type("run 0.1");
+        Game.Touch(3f, 1f);
         Game.MoveShip(0f, 2f);
         Assert.Contains("DESTROYED", Game.Type("run 4"));
         Assert.Equal(2, Game.Lander.lives);
@@ -199,10 +190,8 @@ public class JobTests
         Assert.Contains("object cannonBullet(Clone)", Game.Screen());
         Assert.Contains("object enemyGraphics at (-7, 3", Game.Screen());
 
-        Game.MoveShip(5f, -1f);
-        Game.Type("run 0.1");
-        Game.MoveShip(-0.95f, -4.9f);
-        Game.Type("run 0.1");
+        Game.Touch(5f, -1f);
+        Game.Touch(-0.95f, -4.9f);
         Assert.Empty(GameObject.FindGameObjectsWithTag("cannon"));
         Game.MoveShip(7f, -2.5f);
         Game.Ship.rigidbody.velocity = new Vector3(0f, -3f, 0f);

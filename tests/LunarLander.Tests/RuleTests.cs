@@ -39,8 +39,7 @@ public class RuleTests
     {
         Game.EnterStage("");
         Game.Type("press Space", "run 0.1");
-        Game.MoveShip(3f, 1f);
-        Game.Type("run 0.1");
+        Game.Touch(3f, 1f);
         Game.MoveShip(0f, -3.1f);
         Game.Type("run 6.7");
         Assert.Equal(2, Game.Lander.ReturnLevel());
@@ -48,8 +47,7 @@ public class RuleTests
         Assert.True(banked > 40);
 
         Game.Type("press Space", "run 0.1");
-        Game.MoveShip(3f, 1f);
-        Game.Type("run 0.1");
+        Game.Touch(3f, 1f);
         Assert.Equal(banked + 40, LunarLander.score);
         Game.MoveShip(0f, 2f);
         Assert.Contains("DESTROYED", Game.Type("run 4"));
