@@ -9,8 +9,6 @@ namespace UnityEngine
         public float x, y;
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-
-        public override string ToString() { return string.Format("({0:0.##}, {1:0.##})", x, y); }
     }
 
     public struct Vector3

@@ -18,9 +18,8 @@ public class JobTests
         Game.Type("press Return", "run 0.1");
         Assert.DoesNotContain("texture controlsBgTex", Game.Screen());
 
-        Game.Type("press UpArrow", "press Return", "run 0.1");
+        Assert.DoesNotContain("-- scene", Game.Type("press UpArrow", "press Return", "run 0.1"));
         Assert.Contains("No gamepad?", Game.Screen());
-        Assert.Equal("intro", Engine.loadedLevel);
         Assert.Contains("-- scene LunarLander", Game.Type("press Return", "run 0.1"));
     }
 
