@@ -164,9 +164,9 @@ public class LunarLander : MonoBehaviour
     {
         m_API = GameObject.FindGameObjectWithTag("NewgroundsAPI").GetComponent<API>();
 
-        // A missing session only produces a log line here. Medal unlocking in Update is gated
-        // separately, on the session id not being "0".
-        if (m_API.GetSessionID == string.Empty)
+        // A missing session ("0") only produces a log line here. Medal unlocking in Update is gated
+        // separately, on the same session id.
+        if (m_API.GetSessionID == "0")
         {
             Debug.Log("User not logged in!");
         }
@@ -184,7 +184,6 @@ public class LunarLander : MonoBehaviour
     {
 
         // A delay of 0 removes leftovers from a previous game before the first terrain is loaded.
-        // Coins are included here, unlike the cleanup after a crash.
         DeleteEnemies(0);
         DeleteHumans(0);
         DeleteLives(0);
@@ -621,6 +620,7 @@ public class LunarLander : MonoBehaviour
                 DeleteCannons(1);
                 DeleteShields(1);
                 DeleteAmmunitions(1);
+                DeleteCoins(1);
 
                 humansCollected = 0;
 

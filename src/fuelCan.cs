@@ -37,12 +37,10 @@ public class fuelCan : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // These two lines run for any collider, so the score text can show even when the ship
-        // wasn't the one touching.
-        collected = true;
-        guiTextScore.transform.position = Camera.main.WorldToViewportPoint(transform.position);
         if (other.gameObject.tag == "spaceShip")
         {
+            collected = true;
+            guiTextScore.transform.position = Camera.main.WorldToViewportPoint(transform.position);
             // Fuel and score are only given when the ship touches, and the collider is then
             // switched off, so each can pays out once.
             ship.AddFuel(quantity);

@@ -60,43 +60,51 @@ public static class Player
         string[] words = line.Trim().Split(new[] { ' ' }, 2);
         string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
         string[] args = rest.Split(' ');
-        switch (words[0])
+        try
         {
-            case "run":
-                Engine.Run(Number(args[0]));
-                break;
-            case "press":
-                Engine.Press(rest);
-                break;
-            case "axis":
-                Engine.SetAxis(args[0], Number(args[1]));
-                break;
-            case "click":
-                Engine.Click(Number(args[0]), Number(args[1]));
-                break;
-            case "gamepad":
-                Engine.PlugGamepad(rest == "none" ? null : rest);
-                break;
-            case "screen":
-                Engine.ScreenLines().ForEach(output.WriteLine);
-                break;
-            case "gizmos":
-                Engine.GizmoLines().ForEach(output.WriteLine);
-                break;
-            case "quit":
-                return false;
-            case "":
-                break;
-            default:
-                output.WriteLine("unknown command: " + words[0] + " (run, press, axis, click, gamepad, screen, gizmos, quit)");
-                break;
+            switch (words[0])
+            {
+                case "run":
+                    Engine.Run(Number(args, 0));
+                    break;
+                case "press":
+                    Engine.Press(rest);
+                    break;
+                case "axis":
+                    Engine.SetAxis(args[0], Number(args, 1));
+                    break;
+                case "click":
+                    Engine.Click(Number(args, 0), Number(args, 1));
+                    break;
+                case "gamepad":
+                    Engine.PlugGamepad(rest == "none" ? null : rest);
+                    break;
+                case "screen":
+                    Engine.ScreenLines().ForEach(output.WriteLine);
+                    break;
+                case "gizmos":
+                    Engine.GizmoLines().ForEach(output.WriteLine);
+                    break;
+                case "quit":
+                    return false;
+                case "":
+                    break;
+                default:
+                    output.WriteLine("unknown command: " + words[0] + " (run, press, axis, click, gamepad, screen, gizmos, quit)");
+                    break;
+            }
+        }
+        catch (FormatException)
+        {
+            output.WriteLine("missing or wrong number: " + line.Trim() + " (e.g. run 1.5, axis Vertical 1, click 640 360)");
         }
         return true;
     }
 
-    static float Number(string text)
+    // A missing number reads as empty text, so it is reported like a wrong one.
+    static float Number(string[] args, int index)
     {
-        return float.Parse(text, CultureInfo.InvariantCulture);
+        return float.Parse(index < args.Length ? args[index] : string.Empty, CultureInfo.InvariantCulture);
     }
 
     // Builds a scene, then gives every unset art or sound field of its scripts a blank placeholder

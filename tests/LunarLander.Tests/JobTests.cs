@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -101,7 +102,7 @@ public class JobTests
     }
 
     [Fact]
-    public void ArrowKeysAndTheRightStickFireProjectilesThatHitCannonsAndEnemies()
+    public void ArrowKeysAndTheRightStickFireProjectilesThatHitCannonsAndEnemiesButNotFuelCans()
     {
         Game.EnterStage("");
         Game.Type("press Space", "run 0.1");
@@ -116,6 +117,13 @@ public class JobTests
         Assert.Equal(0, Game.Ship.GetAmmo());
         Assert.DoesNotContain("object enemyGraphics at (7, -3", Game.Screen());
         Assert.Contains("object enemyGraphics at (-7, 3", Game.Screen());
+
+        Game.Ship.AddAmmo(1);
+        Game.MoveShip(1f, 2f);
+        Game.Type("press RightArrow", "run 0.5");
+        Assert.Equal(0, Game.Ship.GetAmmo());
+        Assert.DoesNotContain("text \"5\"", Game.Screen());
+        Assert.Contains("object fuelCan(Clone) at (-3, 2, 0)", Game.Screen());
     }
 
     [Fact]
@@ -159,13 +167,15 @@ public class JobTests
     {
         Game.EnterStage("");
         Game.Type("press Space", "run 0.1");
-        Game.Touch(3f, 1f);
+        Game.Touch(-3f, 2f);
         Game.MoveShip(0f, 2f);
         Assert.Contains("DESTROYED", Game.Type("run 4"));
         Assert.Equal(2, Game.Lander.lives);
         Assert.Equal(0, LunarLander.score);
         Game.Type("run 2");
-        Assert.Contains("label \"path of coins\"", Game.Screen());
+        string respawned = Game.Screen();
+        Assert.Contains("label \"path of coins\"", respawned);
+        Assert.Single(Regex.Matches(respawned, @"coin\(Clone\) at \(3, 1, 0\)"));
 
         Game.Type("press Space", "run 6", "press Space", "run 6");
         Assert.Equal(0, Game.Lander.lives);
