@@ -228,7 +228,7 @@ public class LunarLander : MonoBehaviour
         // Actors are placed after a short wait rather than in the same frame as the terrain.
         // WaitForActorLoading clears gameMode first, so Update does not touch the ship or landing
         // field in between.
-        StartCoroutine("WaitForActorLoading", 0.1);
+        StartCoroutine("WaitForActorLoading", 0.1f);
     }
 
     /// <summary>

@@ -175,25 +175,25 @@ public class spaceShip : MonoBehaviour
         if ((Input.GetAxis("RJoyUD")>=0.9f) && ammo > 0 && !shootTimeOut)
         {
             ShootUp();
-            StartCoroutine("WaitShootTimeOut", 0.3);
+            StartCoroutine("WaitShootTimeOut", 0.3f);
         }
 
         if ((Input.GetAxis("RJoyUD")<-0.9f) && ammo > 0 && !shootTimeOut)
         {
             ShootDown();
-            StartCoroutine("WaitShootTimeOut", 0.3);
+            StartCoroutine("WaitShootTimeOut", 0.3f);
         }
 
         if ((Input.GetAxis("RJoyLR")>0.9f) && ammo > 0 && !shootTimeOut)
         {
             ShootRight();
-            StartCoroutine("WaitShootTimeOut", 0.3);
+            StartCoroutine("WaitShootTimeOut", 0.3f);
         }
 
         if ((Input.GetAxis("RJoyLR")<-0.9f) && ammo > 0 && !shootTimeOut)
         {
             ShootLeft();
-            StartCoroutine("WaitShootTimeOut", 0.3);
+            StartCoroutine("WaitShootTimeOut", 0.3f);
         }
 
 

@@ -154,12 +154,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Start(routine, null); }
 
-        // Finds the method by name and converts the argument to its parameter type.
+        // Finds the method by name and hands the argument on as reflection does: an int widens to a
+        // float parameter, a double does not narrow to one and throws.
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
             MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            ParameterInfo[] ps = m.GetParameters();
-            object[] args = ps.Length == 0 ? null : new[] { Convert.ChangeType(value, ps[0].ParameterType) };
+            object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
             return Start((IEnumerator)m.Invoke(this, args), methodName);
         }
 

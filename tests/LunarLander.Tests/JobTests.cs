@@ -112,13 +112,13 @@ public class JobTests
         Assert.Empty(GameObject.FindGameObjectsWithTag("cannon"));
         Assert.Equal(1, Game.Ship.GetAmmo());
 
+        Game.Ship.AddAmmo(1);
         Game.MoveShip(4.5f, -3f);
         Game.Type("axis RJoyLR -1", "run 0.1", "axis RJoyLR 0", "run 0.4");
-        Assert.Equal(0, Game.Ship.GetAmmo());
+        Assert.Equal(1, Game.Ship.GetAmmo());
         Assert.DoesNotContain("object enemyGraphics at (7, -3", Game.Screen());
         Assert.Contains("object enemyGraphics at (-7, 3", Game.Screen());
 
-        Game.Ship.AddAmmo(1);
         Game.MoveShip(1f, 2f);
         Game.Type("press RightArrow", "run 0.5");
         Assert.Equal(0, Game.Ship.GetAmmo());
