@@ -26,7 +26,7 @@ public class human : MonoBehaviour {
     {
         ship = GameObject.FindGameObjectWithTag("spaceShip").GetComponent<spaceShip>();
         lunarLander = GameObject.FindGameObjectWithTag("LunarLander").GetComponent<LunarLander>();
-        humanPlane.renderer.material.SetTexture(0, humanTexWalking[0]);
+        humanPlane.renderer.material.mainTexture = humanTexWalking[0];
         humanPlane.renderer.material.mainTextureScale = new Vector2(1, 1);
         humanPlane.renderer.material.mainTextureOffset = new Vector2(0, 0);
     }
@@ -51,7 +51,7 @@ public class human : MonoBehaviour {
             // The counter runs from 1 to the array length, then wraps to 0, so frame 0 is shown
             // only by Start and each frame lasts one Update.
             if (timerIdle < humanTexIdle.Length) {
-                humanPlane.renderer.material.SetTexture(0, humanTexIdle[timerIdle]);
+                humanPlane.renderer.material.mainTexture = humanTexIdle[timerIdle];
             }
             if (timerIdle == humanTexIdle.Length) {
                 timerIdle = 0;
@@ -61,7 +61,7 @@ public class human : MonoBehaviour {
         if (humanSpaceShipCollision) {
             timerFalling++;
             if (timerFalling < humanTexFalling.Length) {
-                humanPlane.renderer.material.SetTexture(0, humanTexFalling[timerFalling]);
+                humanPlane.renderer.material.mainTexture = humanTexFalling[timerFalling];
             }
             if (timerFalling == humanTexFalling.Length) {
                 timerFalling = 0;
@@ -81,7 +81,7 @@ public class human : MonoBehaviour {
         if (follow && allowedToFollow) {
             timerWalking++;
             if (timerWalking < humanTexWalking.Length) {
-                humanPlane.renderer.material.SetTexture(0, humanTexWalking[timerWalking]);
+                humanPlane.renderer.material.mainTexture = humanTexWalking[timerWalking];
             }
             if (timerWalking == humanTexWalking.Length) {
                 timerWalking = 0;

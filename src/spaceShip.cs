@@ -304,7 +304,7 @@ public class spaceShip : MonoBehaviour
                     timerFireBottom += 1;
                     if (timerFireBottom < fireTex.Length)
                     {
-                        fireBottom.renderer.material.SetTexture(0, fireTex[timerFireBottom]);
+                        fireBottom.renderer.material.mainTexture = fireTex[timerFireBottom];
                     }
                     if (timerFireBottom == fireTex.Length)
                     {

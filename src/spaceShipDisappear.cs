@@ -22,7 +22,7 @@ public class spaceShipDisappear : MonoBehaviour
         
         if(frames < shipDisappear.Length)
         {
-            renderer.material.SetTexture(0, shipDisappear[frames]);
+            renderer.material.mainTexture = shipDisappear[frames];
         }
 
         // Wraps back to the first texture after the last.

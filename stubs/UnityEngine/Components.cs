@@ -67,8 +67,6 @@ namespace UnityEngine
         public Color color = Color.white;
         public Vector2 mainTextureScale = new Vector2(1f, 1f);
         public Vector2 mainTextureOffset;
-
-        public void SetTexture(int nameID, Texture texture) { mainTexture = texture; }
     }
 
     // Plays for one second: every clip here is a blank placeholder.
