@@ -166,7 +166,7 @@ public class spaceShip : MonoBehaviour
         StopCoroutine("WaitShootTimeOut");
     }
     
-	void FixedUpdate ()
+	void LateUpdate ()
     {
         #region shooting controls
         
