@@ -94,11 +94,11 @@ public class human : MonoBehaviour {
 
             // Mirroring the texture with scale -1 needs offset 1 so the image stays within the
             // quad.
-            if (rigidbody.velocity.x < 0) {
+            if (target.position.x < transform.position.x) {
                 humanPlane.renderer.material.mainTextureScale = new Vector2(-1, 1);
                 humanPlane.renderer.material.mainTextureOffset = new Vector2(1, 0);
             }
-            if (rigidbody.velocity.x > 0) {
+            if (target.position.x > transform.position.x) {
                 humanPlane.renderer.material.mainTextureScale = new Vector2(1, 1);
                 humanPlane.renderer.material.mainTextureOffset = new Vector2(0, 0);
             }

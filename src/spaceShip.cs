@@ -9,6 +9,7 @@ using System.Collections.Generic;
 public class spaceShip : MonoBehaviour 
 {
     private float timer;
+    private float timerHorizontal;
     private float timerWind;
     private bool landed;
     private bool destroyed;
@@ -398,13 +399,13 @@ public class spaceShip : MonoBehaviour
 
                     // Negative sign so right stick pushes toward negative x, as in ShootRight.
                     rigidbody.AddForce(-Time.deltaTime * Input.GetAxis("Horizontal") * power, 0, 0);
-                    timer += Time.deltaTime;
+                    timerHorizontal += Time.deltaTime;
 
                     // Sideways burn costs a flat 0.1 fuel per second whatever the deflection.
-                    if (timer > 1)
+                    if (timerHorizontal > 1)
                     {
                         fuel -= 0.1f;
-                        timer = 0;
+                        timerHorizontal = 0;
                     }
 
                 }
@@ -494,8 +495,9 @@ public class spaceShip : MonoBehaviour
                 Destroy(this.gameObject);
             }
 
-            // Pickup tags are excluded so collecting items at speed does not destroy the ship.
-            if (rigidbody.velocity.magnitude > fatalSpeed && collision.gameObject.tag != "life" && collision.gameObject.tag != "shield" && collision.gameObject.tag != "fuelCan" && collision.gameObject.tag != "ammunition" && collision.gameObject.tag != "coin")
+            // Pickup tags are excluded so collecting items at speed does not destroy the ship, and
+            // "destroy" objects, which have destroyed it above.
+            if (rigidbody.velocity.magnitude > fatalSpeed && collision.gameObject.tag != "destroy" && collision.gameObject.tag != "life" && collision.gameObject.tag != "shield" && collision.gameObject.tag != "fuelCan" && collision.gameObject.tag != "ammunition" && collision.gameObject.tag != "coin")
             {
                 Instantiate(explosion, transform.position, transform.rotation);
                 destroyed = true;
