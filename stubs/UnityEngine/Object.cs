@@ -1,6 +1,5 @@
 // Stand-in for Unity's object model: Object, GameObject, Component, Behaviour, MonoBehaviour and
 // Transform, with Unity 4's component shortcuts. No editor, no serialization.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
