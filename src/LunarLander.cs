@@ -273,7 +273,7 @@ public class LunarLander : MonoBehaviour
         }
     }
 
-    public void LoadHumas()
+    public void LoadHumans()
     {
         foreach (GameObject position in GameObject.FindGameObjectsWithTag("humanPos"))
         {
@@ -422,7 +422,7 @@ public class LunarLander : MonoBehaviour
         j_appear = 0;
 
 
-        LoadHumas();
+        LoadHumans();
         LoadLives();
         LoadFuelCans();
         LoadCannons();
@@ -455,11 +455,11 @@ public class LunarLander : MonoBehaviour
     /// </summary>
     string Clock()
     {
-        string minutes = Mathf.Floor(timer / 3600).ToString("00");
-        string seconds = Mathf.Floor(timer / 60 % 60).ToString("00");
-        string fraction = Mathf.Floor(timer % 60).ToString("00");
+        string hours = Mathf.Floor(timer / 3600).ToString("00");
+        string minutes = Mathf.Floor(timer / 60 % 60).ToString("00");
+        string seconds = Mathf.Floor(timer % 60).ToString("00");
         // holds the text we're generating
-        string displayText = minutes + " " + seconds + " " + fraction;
+        string displayText = hours + " " + minutes + " " + seconds;
 
         return displayText;
     }

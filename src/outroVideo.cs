@@ -80,9 +80,9 @@ public class outroVideo : MonoBehaviour
     string Clock()
     {
         string hoursText = Mathf.Floor(timer / 3600).ToString("00");
-        string minutsText = Mathf.Floor(timer / 60 % 60).ToString("00");
+        string minutesText = Mathf.Floor(timer / 60 % 60).ToString("00");
         string secsText = Mathf.Floor(timer % 60).ToString("00");
-        string timerText = hoursText + " " + minutsText + " " + secsText;
+        string timerText = hoursText + " " + minutesText + " " + secsText;
         return timerText;
     }
     void OnGUI()
