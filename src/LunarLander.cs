@@ -764,7 +764,7 @@ public class LunarLander : MonoBehaviour
         //ship appear animation
         if (j_appear < 1)
         {
-            Instantiate(ShipAppearSequ, shipTransform.transform.position, shipTransform.transform.rotation);
+            Instantiate(ShipAppearSequ, shipTransform.position, shipTransform.rotation);
             j_appear++;
         }
 
@@ -787,7 +787,7 @@ public class LunarLander : MonoBehaviour
         //ship disappear animation
         if (k < 1)
         {
-            Instantiate(ShipDisappearSequ, shipTransform.transform.position, shipTransform.transform.rotation);
+            Instantiate(ShipDisappearSequ, shipTransform.position, shipTransform.rotation);
             k++;
         }
 
@@ -916,8 +916,6 @@ public class LunarLander : MonoBehaviour
         styleScoreGreen.fontSize = Screen.width / 30 * 1;
 
         GUIStyle styleScore2 = GUI.skin.GetStyle("score");
-
-        styleScore2 = GUI.skin.GetStyle("score");
         styleScore2.fontSize = Screen.width / 30 * 1;
 
         GUI.Label(new Rect((0 + x_score) * Screen.width, (0 + y_score) * Screen.height, Screen.width / 16, Screen.height / 9), "Score: " + score.ToString(), skin.GetStyle("score"));

@@ -83,8 +83,7 @@ public class cannon : MonoBehaviour {
 
     void Shoot()
     {
-        Rigidbody bulletInstance;
-        bulletInstance = Instantiate(cannonBullet, transform.position, transform.rotation) as Rigidbody;
+        Rigidbody bulletInstance = Instantiate(cannonBullet, transform.position, transform.rotation) as Rigidbody;
 
         // Bullet travels along the cannon's facing at speedBullet.
         bulletInstance.velocity = transform.TransformDirection(new Vector3(0f, 0f, speedBullet));

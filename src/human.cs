@@ -89,8 +89,6 @@ public class human : MonoBehaviour {
 
             float step = speed * Time.deltaTime;
             transform.position = Vector3.MoveTowards(transform.position, target.position, step);
-            // This second MoveTowards result is not used.
-            Vector3 temp = Vector3.MoveTowards(transform.position, target.position, step);
 
             // Mirroring the texture with scale -1 needs offset 1 so the image stays within the
             // quad.

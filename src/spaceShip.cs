@@ -626,11 +626,8 @@ public class spaceShip : MonoBehaviour
         {
             if (gameObject != null)
             {
-                float newWindXvalue = 0;
-                float newWindYvalue = 0;
-
-                newWindXvalue = UnityEngine.Random.Range(0f, windSettingX);
-                newWindYvalue = UnityEngine.Random.Range(0f, windSettingY);
+                float newWindXvalue = UnityEngine.Random.Range(0f, windSettingX);
+                float newWindYvalue = UnityEngine.Random.Range(0f, windSettingY);
                 
                 // ConstantForce.force is a struct copy, so it is edited then assigned back.
                 Vector3 tempVector = wind.force;
