@@ -902,23 +902,23 @@ public class LunarLander : MonoBehaviour
         GUIStyle styleClock = GUI.skin.GetStyle("clock");
         // These font sizes are written into shared skin styles every frame, so they scale with
         // width. The division is integer: at width 1920, /41 gives 46 and /30 gives 64.
-        styleClock.fontSize = Screen.width / 41 * 1;
+        styleClock.fontSize = Screen.width / 41;
         GUI.DrawTexture(new Rect(Screen.width * x_clock, Screen.height * y_clock, Screen.width / 10, Screen.height / 19), clockPanelTex);
         GUI.Label(new Rect(Screen.width * 0.7f, Screen.height * 0.716f, Screen.width * 0.5f, Screen.height / 2), Clock(), skin.GetStyle("clock"));
 
         //score
         GUIStyle styleScore = GUI.skin.GetStyle("interface");
-        styleScore.fontSize = Screen.width / 30 * 1;
+        styleScore.fontSize = Screen.width / 30;
 
         GUIStyle styleScoreRed = GUI.skin.GetStyle("interfaceRed");
-        styleScoreRed.fontSize = Screen.width / 30 * 1;
+        styleScoreRed.fontSize = Screen.width / 30;
         GUIStyle styleScoreGreen = GUI.skin.GetStyle("interfaceGreen");
-        styleScoreGreen.fontSize = Screen.width / 30 * 1;
+        styleScoreGreen.fontSize = Screen.width / 30;
 
         GUIStyle styleScore2 = GUI.skin.GetStyle("score");
-        styleScore2.fontSize = Screen.width / 30 * 1;
+        styleScore2.fontSize = Screen.width / 30;
 
-        GUI.Label(new Rect((0 + x_score) * Screen.width, (0 + y_score) * Screen.height, Screen.width / 16, Screen.height / 9), "Score: " + score.ToString(), skin.GetStyle("score"));
+        GUI.Label(new Rect(x_score * Screen.width, y_score * Screen.height, Screen.width / 16, Screen.height / 9), "Score: " + score.ToString(), skin.GetStyle("score"));
         if (scoreBlinking)
         {
             // Sin runs from -1 to 1. Negative red values render as no red, so the score flickers
@@ -931,43 +931,43 @@ public class LunarLander : MonoBehaviour
         }
 
         //levelCount
-        GUI.Label(new Rect((0 + x_level) * Screen.width, (0 + y_level) * Screen.height, Screen.width / 16, Screen.height / 9), "Level: " + level.ToString(), skin.GetStyle("interface"));
+        GUI.Label(new Rect(x_level * Screen.width, y_level * Screen.height, Screen.width / 16, Screen.height / 9), "Level: " + level.ToString(), skin.GetStyle("interface"));
 
         //Lives
-        GUI.Label(new Rect((0 + x_lives) * Screen.width, (0 + y_lives) * Screen.height, Screen.width / 16, Screen.height / 9), lives.ToString(), skin.GetStyle("interface"));
-        GUI.DrawTexture(new Rect((0 + x_lives) * Screen.width - Screen.width / 30, (0 + y_lives) * Screen.height, Screen.width / 32, Screen.height / 18), livesIconTex);
+        GUI.Label(new Rect(x_lives * Screen.width, y_lives * Screen.height, Screen.width / 16, Screen.height / 9), lives.ToString(), skin.GetStyle("interface"));
+        GUI.DrawTexture(new Rect(x_lives * Screen.width - Screen.width / 30, y_lives * Screen.height, Screen.width / 32, Screen.height / 18), livesIconTex);
 
         //Humans
         if (!enoughHumansHasPlayed)
         {
-            GUI.Label(new Rect((0 + x_humans) * Screen.width, (0 + y_humans) * Screen.height, Screen.width / 16, Screen.height / 9), humansCollected.ToString(), skin.GetStyle("interfaceRed"));
+            GUI.Label(new Rect(x_humans * Screen.width, y_humans * Screen.height, Screen.width / 16, Screen.height / 9), humansCollected.ToString(), skin.GetStyle("interfaceRed"));
         }
         if (enoughHumansHasPlayed)
         {
-            GUI.Label(new Rect((0 + x_humans) * Screen.width, (0 + y_humans) * Screen.height, Screen.width / 16, Screen.height / 9), humansCollected.ToString(), skin.GetStyle("interfaceGreen"));
+            GUI.Label(new Rect(x_humans * Screen.width, y_humans * Screen.height, Screen.width / 16, Screen.height / 9), humansCollected.ToString(), skin.GetStyle("interfaceGreen"));
         }
-        GUI.DrawTexture(new Rect((0 + x_humans) * Screen.width - Screen.width / 30, (0 + y_humans) * Screen.height, Screen.width / 32, Screen.height / 18), humansCollIconTex);
+        GUI.DrawTexture(new Rect(x_humans * Screen.width - Screen.width / 30, y_humans * Screen.height, Screen.width / 32, Screen.height / 18), humansCollIconTex);
 
         //Humans needed to open landingfield
-        GUI.Label(new Rect((0 + x_needed) * Screen.width, (0 + y_needed) * Screen.height, Screen.width / 16, Screen.height / 9), maps[level].levelCollectHumans.ToString(), skin.GetStyle("interface"));
-        GUI.DrawTexture(new Rect((0 + x_needed) * Screen.width - Screen.width / 30, (0 + y_needed) * Screen.height, Screen.width / 32, Screen.height / 18), humansNeededIconTex);
+        GUI.Label(new Rect(x_needed * Screen.width, y_needed * Screen.height, Screen.width / 16, Screen.height / 9), maps[level].levelCollectHumans.ToString(), skin.GetStyle("interface"));
+        GUI.DrawTexture(new Rect(x_needed * Screen.width - Screen.width / 30, y_needed * Screen.height, Screen.width / 32, Screen.height / 18), humansNeededIconTex);
 
         // Ammo
         if (ship != null)
         {
-            GUI.Label(new Rect((0 + x_ammo) * Screen.width, (0 + y_ammo) * Screen.height, Screen.width / 16, Screen.height / 9), ship.GetAmmo().ToString(), skin.GetStyle("interface"));
-            GUI.DrawTexture(new Rect((0 + x_ammo) * Screen.width - Screen.width / 30, (0 + y_ammo) * Screen.height, Screen.width / 32, Screen.height / 18), ammoIconTex);
+            GUI.Label(new Rect(x_ammo * Screen.width, y_ammo * Screen.height, Screen.width / 16, Screen.height / 9), ship.GetAmmo().ToString(), skin.GetStyle("interface"));
+            GUI.DrawTexture(new Rect(x_ammo * Screen.width - Screen.width / 30, y_ammo * Screen.height, Screen.width / 32, Screen.height / 18), ammoIconTex);
         }
         else
         {
-            GUI.DrawTexture(new Rect((0 + x_ammo) * Screen.width - Screen.width / 30, (0 + y_ammo) * Screen.height, Screen.width / 32, Screen.height / 18), ammoIconTex);
-            GUI.Label(new Rect((0 + x_ammo) * Screen.width, (0 + y_ammo) * Screen.height, Screen.width / 16, Screen.height / 9), "0", skin.GetStyle("interface"));
+            GUI.DrawTexture(new Rect(x_ammo * Screen.width - Screen.width / 30, y_ammo * Screen.height, Screen.width / 32, Screen.height / 18), ammoIconTex);
+            GUI.Label(new Rect(x_ammo * Screen.width, y_ammo * Screen.height, Screen.width / 16, Screen.height / 9), "0", skin.GetStyle("interface"));
         }
 
         //Speed
         Matrix4x4 matrixBackup = GUI.matrix;
 
-        GUI.DrawTexture(new Rect((0 + x_tacho) * Screen.width, y_tacho * Screen.height, Screen.width / 16, Screen.height / 10), tachoTex);
+        GUI.DrawTexture(new Rect(x_tacho * Screen.width, y_tacho * Screen.height, Screen.width / 16, Screen.height / 10), tachoTex);
         if (ship != null)
         {
             // The needle angle is 60 * speed - 230 degrees. A speed of 0 gives -230°, and a speed
@@ -977,7 +977,7 @@ public class LunarLander : MonoBehaviour
         }
         GUI.matrix = matrixBackup;
 
-        GUI.DrawTexture(new Rect((0 + x_fuelAlarm) * Screen.width, y_fuelAlarm * Screen.height, Screen.width / 30f, Screen.height / 20f), fuelAlarmTex);
+        GUI.DrawTexture(new Rect(x_fuelAlarm * Screen.width, y_fuelAlarm * Screen.height, Screen.width / 30f, Screen.height / 20f), fuelAlarmTex);
 
 
         //FuelAlarm
@@ -985,13 +985,13 @@ public class LunarLander : MonoBehaviour
         {
             if (ship.GetFuel() > 0)
             {
-                GUI.DrawTexture(new Rect((0 + x_fuelAlarm) * Screen.width, y_fuelAlarm * Screen.height, Screen.width / 30, Screen.height / 20), fuelAlarmTex);
+                GUI.DrawTexture(new Rect(x_fuelAlarm * Screen.width, y_fuelAlarm * Screen.height, Screen.width / 30, Screen.height / 20), fuelAlarmTex);
             }
             // This also matches a fuel of 0, so the flashing alarm shows on an empty tank even
             // though its sound has stopped.
             if (ship.GetFuel() <= 10)
             {
-                GUI.DrawTexture(new Rect((0 + x_fuelAlarm) * Screen.width, y_fuelAlarm * Screen.height, Screen.width / 30, Screen.height / 20), fuelAlarmSeq[fuelAlarmTimer]);
+                GUI.DrawTexture(new Rect(x_fuelAlarm * Screen.width, y_fuelAlarm * Screen.height, Screen.width / 30, Screen.height / 20), fuelAlarmSeq[fuelAlarmTimer]);
                 // Started on every GUI event while fuel is low. Each coroutine advances the frame
                 // index once after 0.05 s.
                 StartCoroutine("FuelAlarmTimerDelay", 0.05f);
@@ -999,7 +999,7 @@ public class LunarLander : MonoBehaviour
         }
 
         //Fuel
-        GUI.DrawTexture(new Rect((0 + x_fuel) * Screen.width, (0 + y_fuel) * Screen.height, Screen.width / 16, Screen.height / 10), fuelTex);
+        GUI.DrawTexture(new Rect(x_fuel * Screen.width, y_fuel * Screen.height, Screen.width / 16, Screen.height / 10), fuelTex);
         if (ship != null)
         {
             // The fuel needle turns 1 degree per fuel unit from -138°. Fuel 0 points at -138°, and
@@ -1013,18 +1013,18 @@ public class LunarLander : MonoBehaviour
 
         //HintText
         GUIStyle styleIntro = GUI.skin.GetStyle("interfaceBig");
-        styleIntro.fontSize = Screen.width / 10 * 1;
+        styleIntro.fontSize = Screen.width / 10;
         GUIStyle styleDescription = GUI.skin.GetStyle("description");
-        styleDescription.fontSize = Screen.width / 60 * 1;
+        styleDescription.fontSize = Screen.width / 60;
 
         GUIStyle styleHint = GUI.skin.GetStyle("hint");
-        styleHint.fontSize = Screen.width / 50 * 1;
+        styleHint.fontSize = Screen.width / 50;
         GUIStyle styleTimeBonus = GUI.skin.GetStyle("timeBonus");
-        styleTimeBonus.fontSize = Screen.width / 30 * 1;
+        styleTimeBonus.fontSize = Screen.width / 30;
 
         if (showLevelName)
         {
-            GUI.Label(new Rect(Screen.width * 0.22f, Screen.height * 0.5f, Screen.width / 2, Screen.height / 10), maps[level].levelName.ToString(), skin.GetStyle("interfaceBig"));
+            GUI.Label(new Rect(Screen.width * 0.22f, Screen.height * 0.5f, Screen.width / 2, Screen.height / 10), maps[level].levelName, skin.GetStyle("interfaceBig"));
             GUI.Label(new Rect(Screen.width * 0.22f, Screen.height * 0.6f, Screen.width / 2, Screen.height / 10), maps[level].levelDesc, skin.GetStyle("description"));
             GUI.Label(new Rect(Screen.width * 0.22f, Screen.height * 0.88f, Screen.width / 2, Screen.height / 10), maps[level].levelHint, skin.GetStyle("hint"));
         }
@@ -1032,7 +1032,7 @@ public class LunarLander : MonoBehaviour
         if (waitingGameOver)
         {
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), gameOverTex);
-            GUI.Label(new Rect(Screen.width / 4, Screen.height * 0.6f, Screen.width / 2, Screen.height / 2), "Your Score: " + (score.ToString()), skin.GetStyle("interfaceBig"));
+            GUI.Label(new Rect(Screen.width / 4, Screen.height * 0.6f, Screen.width / 2, Screen.height / 2), "Your Score: " + score.ToString(), skin.GetStyle("interfaceBig"));
         }
 
         //Timebonus text

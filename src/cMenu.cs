@@ -132,19 +132,19 @@ public class cMenu : MonoBehaviour
         // everything using it. They are recomputed on every OnGUI call with integer division. At
         // 1280 px wide this gives 1280/50 = 25, 1280/100 = 12 and 1280/80 = 16.
         GUIStyle gStyle1 = GUI.skin.GetStyle("introGUI");
-        gStyle1.fontSize = Screen.width / (50) * 1;
+        gStyle1.fontSize = Screen.width / 50;
 
         gStyle1 = GUI.skin.GetStyle("systemGUIred");
-        gStyle1.fontSize = (Screen.width / (100)) * 1;
+        gStyle1.fontSize = Screen.width / 100;
 
         gStyle1 = GUI.skin.GetStyle("systemGUIBlack");
-        gStyle1.fontSize = (Screen.width / (80)) * 1;
+        gStyle1.fontSize = Screen.width / 80;
 
         gStyle1 = GUI.skin.GetStyle("interfaceBig");
-        gStyle1.fontSize = Screen.width / (50) * 1;
+        gStyle1.fontSize = Screen.width / 50;
 
         gStyle1 = GUI.skin.GetStyle("interface");
-        gStyle1.fontSize = (Screen.width / (100)) * 1;
+        gStyle1.fontSize = Screen.width / 100;
 
         if (showThisMenu)
         {

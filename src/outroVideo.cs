@@ -91,13 +91,13 @@ public class outroVideo : MonoBehaviour
         GUIStyle interfaceStyle = GUI.skin.GetStyle("interface");
         // Font sizes follow screen width; at 1200 px wide the interface style is 40 and the big
         // style 120.
-        interfaceStyle.fontSize = Screen.width / 30 * 1;
+        interfaceStyle.fontSize = Screen.width / 30;
         interfaceStyle = GUI.skin.GetStyle("interfaceBig");
-        interfaceStyle.fontSize = Screen.width / 10 * 1;
+        interfaceStyle.fontSize = Screen.width / 10;
         interfaceStyle = GUI.skin.GetStyle("clock");
-        interfaceStyle.fontSize = Screen.width / 21 * 1;
+        interfaceStyle.fontSize = Screen.width / 21;
         interfaceStyle = GUI.skin.GetStyle("systemGUI");
-        interfaceStyle.fontSize = Screen.width / 50 * 1;
+        interfaceStyle.fontSize = Screen.width / 50;
 
         if (showScoreOutro)
         {
